@@ -31,9 +31,9 @@ namespace Assets.Scripts.Game {
 
         void IGameResult.SaveData()
         {
-            // With no winner the level is saved and the stored high score is reset to "0"; this
+            // A player's win stores the raised level and resets the stored high score to "0"; this
             // also changes the score used for points below.
-            if (winner == Winner.None)
+            if (winner == Winner.player)
             {
                 PlayerPrefs.SetInt("level", improvement);
                 score = "0";

@@ -231,6 +231,7 @@ namespace Assets.Scripts.Model
                     {
                         underCounter = 0;
                         MyLog.debug("SETTING STUCKED UNDER STATE");
+                        if (thread.IsAlive) thread.Join();
                         teamRed.getKickerAtZonePos(ball.getPosition().getX(), ball.getPosition().getZ())
                                .getFSM().changeState(new StuckedUnderState());
                         return;
@@ -255,6 +256,7 @@ namespace Assets.Scripts.Model
                     if (teamRed.isBallOnMySide() && deadLockCounter > DEADLOCK_UNDER_LIMIT)
                     {
                         MyLog.debug("DEADLOCK STUCKED UNDER STATE");
+                        if (thread.IsAlive) thread.Join();
                         teamRed.getKickerAtZonePos(ball.getPosition().getX(), ball.getPosition().getZ())
                                .getFSM().changeState(new StuckedUnderState());
                     }
@@ -308,6 +310,7 @@ namespace Assets.Scripts.Model
         /// </summary>
         public void prepareForKickOff(Team team, Ball.Event ballEvent)
         {
+            if (thread.IsAlive) thread.Join();
             regulator.reset();
             gameAlgorithm.prepareForKickOff(team, ballEvent);
         }
@@ -411,6 +414,7 @@ namespace Assets.Scripts.Model
             if (teamOnTurn != null
                 && teamRed.getFSM().getPCurrentState() is ReadyToGoTeamState)
             {
+                if (thread.IsAlive) thread.Join();
                 WorldObjects.getInstance().BallReset(teamOnTurn.resetBallXPos(), Params.BALL_START_POSITION);
                 regulator.reset();
                 getTeamRed().getFSM().changeState(new DefendTeamState());

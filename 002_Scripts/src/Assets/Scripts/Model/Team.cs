@@ -4,7 +4,6 @@ using Assets.Scripts.AI.FSM;
 using Assets.Scripts.AI.FSM.PlayerComputer;
 using Assets.Scripts.AI.FSM.PlayerComputer.AttackStates;
 using Assets.Scripts.AI.FSM.PlayerComputer.DefendStates;
-using Assets.Scripts.AI.FSM.PlayerComputer.GoalKeeperStates;
 using Assets.Scripts.Global;
 using Assets.Scripts.Steering;
 using Assets.Scripts.Utils;

@@ -642,6 +642,8 @@ namespace Assets.Scripts.Steering
 
                 Stick stickLeft = pTeam.getStickLeft();
                 Kicker supKicker = stickLeft.getKicker(0);
+                Vector3D supportingSpot = supKicker.getStick().getBallAvoidanceVector(0, 1.0);
+                setBestSupportingSpot(supportingSpot.getX(), supportingSpot.getY(), supportingSpot.getZ(), supKicker);
             }
             return pBestSupportingSpot;
         }

@@ -1,6 +1,5 @@
 using Assets.Scripts.Global;
 using Assets.Scripts.Rigidbodies;
-using Assets.Scripts.Strategy.Predictions;
 using Assets.Scripts.Utils;
 namespace Assets.Scripts.Steering
 {

@@ -116,4 +116,20 @@ namespace Assets.Scripts.Utils
             return newCoef;
         }
     }
+
+    /// <summary>
+    /// The range tests of Interval, called on the number itself.
+    /// </summary>
+    public static class IntervalExtensions
+    {
+        public static bool isInOpenRange(this double num, double middle, double range)
+        {
+            return Interval.isInOpenRange(num, middle, range);
+        }
+
+        public static bool isInOpenInterval(this double num, double a, double b)
+        {
+            return Interval.isInOpenInterval(num, a, b);
+        }
+    }
 }

@@ -3,7 +3,6 @@ using Assets.Scripts.Global;
 using Assets.Scripts.Model;
 using Assets.Scripts.Steering;
 using Assets.Scripts.Utils;
-using Assets.Scripts.Model.Observers;
 
 namespace Assets.Scripts.AI.FSM.PlayerComputer.DefendStates {
     /// <summary>
