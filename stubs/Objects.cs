@@ -95,12 +95,12 @@ namespace UnityEngine
 
         public Rigidbody rigidbody
         {
-            get { return GetComponent<Rigidbody>(); }
+            get { return gameObject.GetComponent<Rigidbody>(); }
         }
 
         public Collider collider
         {
-            get { return GetComponent<Collider>(); }
+            get { return gameObject.GetComponent<Collider>(); }
         }
 
         public string tag
@@ -108,10 +108,6 @@ namespace UnityEngine
             get { return gameObject.tag; }
         }
 
-        public T GetComponent<T>() where T : Component
-        {
-            return gameObject.GetComponent<T>();
-        }
     }
 
     public class MonoBehaviour : Component

@@ -126,7 +126,7 @@ namespace UnityEngine
 
     public enum QualityLevel
     {
-        Fastest, Fast, Simple, Good, Beautiful, Fantastic
+        Fastest, Good, Fantastic
     }
 
     public static class QualitySettings
