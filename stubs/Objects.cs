@@ -11,16 +11,11 @@ namespace UnityEngine
         public string name;
 
         /// <summary>
-        /// Takes a GameObject and all below it out of the loaded scene.
+        /// Takes a GameObject out of the loaded scene.
         /// </summary>
         public static void Destroy(Object obj)
         {
-            GameObject gameObject = (GameObject)obj;
-            GameObject.scene.Remove(gameObject);
-            foreach (Transform child in gameObject.transform.children.ToArray())
-            {
-                Destroy(child.gameObject);
-            }
+            GameObject.scene.Remove((GameObject)obj);
         }
     }
 
