@@ -160,7 +160,7 @@ public class JobTests
     public void FiveGoalsWinTheMatchRaiseTheLevelSubmitThePointsAndGoBackToTheMenu()
     {
         Play.Store();
-        object[] goal = { "frames 150", "key space", "frames 2", "trigger GoalLeft", "frames 1" };
+        object[] goal = { "frames 150", "key space", "frames 5", "ball -40 1.5 0 -60 0", "frames 1", "trigger GoalLeft", "frames 1" };
         string output = Play.Run(Play.MATCH, goal, goal, goal, goal, goal, "frames 1", () =>
             {
                 Assert.Equal("player wins", GuiScript.infoBoardText);

@@ -532,6 +532,7 @@ namespace Assets.Scripts.Model
         /// </summary>
         public void setCollisionObject(string name)
         {
+            if (thread.IsAlive) thread.Join();
             setTeamInControl(name);
             collisionObject = name;
         }
