@@ -54,6 +54,8 @@ public class Host
                 tapped.Add(words[1]);
                 break;
             case "hold":
+                // A release typed before it in the same frame is taken back: the key stays held.
+                released.Remove(words[1]);
                 pressed.Add(words[1]);
                 break;
             case "release":
@@ -254,7 +256,13 @@ public class Host
         gui.secondaryGuiSkin = new GUISkin();
         gui.ternaryGuiSkin = new GUISkin();
         playerStickLeft.gameObject.AddComponent<MoveStick>().otherStick = playerStickRight.gameObject;
-        playerStickRight.gameObject.AddComponent<MoveStick>().otherStick = playerStickLeft.gameObject;
+        // The field rod has its own primary control, as the engine's inspector sets it per rod.
+        MoveStick fieldRod = playerStickRight.gameObject.AddComponent<MoveStick>();
+        fieldRod.otherStick = playerStickLeft.gameObject;
+        fieldRod.primaryButton = "Fire2";
+        fieldRod.secondaryButton = "Fire1";
+        fieldRod.primaryKey = "w";
+        fieldRod.secondaryKey = "q";
     }
 
     /// <summary>

@@ -94,21 +94,31 @@ public class JobTests
         Play.Run(Play.MATCH,
             "hold q", "move 0.5 1", "frames 1", () =>
             {
-                Assert.Equal(70, Play.Body("playerStickRight").velocity.z, 3);
                 Assert.NotEqual(0, Play.Body("playerStickLeft").velocity.z);
+                Assert.Equal(0, Play.Body("playerStickRight").velocity.z);
+            },
+            "release q", "hold w", "frames 1", () =>
+            {
+                Assert.Equal(70, Play.Body("playerStickRight").velocity.z, 3);
+                Assert.Equal(0, Play.Body("playerStickLeft").velocity.z);
                 angular = Play.Body("playerStickRight").angularVelocity.z;
                 Assert.NotEqual(0, angular);
             },
-            "hold Fire2", "frames 1", () =>
+            "hold q", "frames 1", () =>
             {
                 Assert.Equal(2.5 * angular, Play.Body("playerStickRight").angularVelocity.z, 3);
                 Assert.Equal(0, Play.Body("playerStickLeft").angularVelocity.z);
             },
-            "release q", "release Fire2", "move 0 0", "mouse 330 480", "frames 1",
+            "release q", "release w", "hold q", "frames 2", "hold w", "frames 1", () =>
+            {
+                Assert.NotEqual(0, Play.Body("playerStickLeft").angularVelocity.z);
+                Assert.Equal(0, Play.Body("playerStickRight").angularVelocity.z);
+            },
+            "release q", "release w", "move 0 0", "mouse 330 480", "frames 1",
             "hold Fire1", "move 0 1", "frames 2", () =>
             {
                 Assert.True(GuiScript.locked);
-                Assert.Equal(0, Play.Body("playerStickRight").velocity.z);
+                Assert.Equal(0, Play.Body("playerStickLeft").velocity.z);
             },
             "release Fire1", "frames 1",
             () => Assert.False(GuiScript.locked));
