@@ -36,7 +36,7 @@ namespace UnityEngine
     {
         public static GUISkin skin;
         public static bool changed;
-        // What Label, Box and Button drew in this pass: the stand-in's screen.
+        // What the controls drew in this pass: the stand-in's screen.
         public static readonly List<KeyValuePair<Rect, string>> drawn = new List<KeyValuePair<Rect, string>>();
 
         private static bool clicked(Rect position)
@@ -72,23 +72,25 @@ namespace UnityEngine
 
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
         {
-            if (!clicked(position))
+            if (clicked(position))
             {
-                return value;
+                float newValue = leftValue + (Event.current.mousePosition.x - position.x) / position.width * (rightValue - leftValue);
+                changed |= newValue != value;
+                value = newValue;
             }
-            float newValue = leftValue + (Event.current.mousePosition.x - position.x) / position.width * (rightValue - leftValue);
-            changed |= newValue != value;
-            return newValue;
+            Label(position, value.ToString("F2"));
+            return value;
         }
 
         public static bool Toggle(Rect position, bool value, string text)
         {
-            if (!clicked(position))
+            if (clicked(position))
             {
-                return value;
+                changed = true;
+                value = !value;
             }
-            changed = true;
-            return !value;
+            Label(position, (value ? "[x] " : "[ ] ") + text);
+            return value;
         }
 
         /// <summary>
@@ -96,13 +98,18 @@ namespace UnityEngine
         /// </summary>
         public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount)
         {
-            if (!clicked(position))
+            if (clicked(position))
             {
-                return selected;
+                int row = (int)((Event.current.mousePosition.y - position.y) * texts.Length / position.height);
+                changed |= row != selected;
+                selected = row;
             }
-            int row = (int)((Event.current.mousePosition.y - position.y) * texts.Length / position.height);
-            changed |= row != selected;
-            return row;
+            float rowHeight = position.height / texts.Length;
+            for (int i = 0; i < texts.Length; i++)
+            {
+                Label(new Rect(position.x, position.y + i * rowHeight, position.width, rowHeight), (i == selected ? "[x] " : "[ ] ") + texts[i]);
+            }
+            return selected;
         }
     }
 }

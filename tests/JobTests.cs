@@ -209,7 +209,7 @@ public class JobTests
             () => Assert.Equal(0.25f, GuiScript.shiftSliderValue),
             "click 340 510", "frames 1", () =>
             {
-                Assert.True(GuiScript.invertRotation);
+                Assert.Equal("[x] Invert rotation", Play.At(328, 507));
                 Assert.Equal(1, PlayerPrefs.GetInt("invertRotation", 0));
             },
             "click 100 475", "frames 2", () =>
