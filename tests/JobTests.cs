@@ -119,7 +119,13 @@ public class JobTests
             {
                 Assert.True(GuiScript.locked);
                 Assert.Equal(0, Play.Body("playerStickLeft").velocity.z);
+                // A rendered frame with no physics step still takes the release.
+                Input.held.Remove("Fire1");
+                Input.up.Add("Fire1");
+                GameObject.Find("playerStickLeft").SendMessage("Update");
+                Assert.False(GuiScript.locked);
             },
+            "hold Fire1", "frames 1", () => Assert.True(GuiScript.locked),
             "release Fire1", "frames 1",
             () => Assert.False(GuiScript.locked));
     }
@@ -267,7 +273,7 @@ public class JobTests
         Assert.Equal(new[]
             {
                 "sound goal volume 1.5", "sound pass volume 0.3", "sound passShootStop volume 0.3",
-                "sound hardShot volume 1.81", "sound ballToBack volume 0.5", "sound ballToBack volume 1.5",
+                "sound hardShot volume 1.81", "sound ballToSideTable volume 0.5", "sound ballToBack volume 1.5",
                 "sound ballToFloor volume 0.3"
             },
             output.Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(line => line.StartsWith("sound")));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Assets.Scripts.AI.FSM.PlayerComputer.PrepareAttackStates;
 using Assets.Scripts.Game;
 using Assets.Scripts.Global;
 using Assets.Scripts.Model;
@@ -34,6 +35,8 @@ public class RuleTests
         Assert.Equal(0.25, Interval.intersectionClosed(0, 10, -15, 5));
         Assert.Equal(1.0, Interval.intersectionClosed(0, 10, 2, 4));
         Assert.Equal(0.0, Interval.intersectionClosed(0, 10, 20, 30));
+        Assert.Equal(0.5, Interval.intersectionClosed(0, 10, -5, 15));
+        Assert.Equal(1.0, Interval.intersectionClosed(0, 10, 10, 0));
     }
 
     [Fact]
@@ -196,9 +199,52 @@ public class RuleTests
             {
                 shooter = GameScript.pitch.getTeamRed().getStickRight().getKicker(0);
                 Assert.Equal(0, shooter.getShootPosition());
-                GameObject.Find("playerStickLeft").transform.position = new Vector3(30, 7, 20);
+                GameObject.Find("playerStickLeft").transform.position = new Vector3(30, 7, 12);
+                GameObject.Find("playerStickRight").transform.position = new Vector3(8, 7, 3);
             },
             "ball -8 1.5 15 0 0", "frames 5",
             () => Assert.Equal(1000, shooter.getShootPosition()));
+    }
+
+    [Fact]
+    public void PassForwardStepsClearOfAnOverlappingBallOnEitherSide()
+    {
+        Play.Store();
+        Team team = null;
+        Play.Run(Play.MATCH, Play.KICK_OFF, "ball 4 1.5 14 0 0", "frames 5", () =>
+            {
+                team = GameScript.pitch.getTeamBlue();
+                new PassForwardState().enter(team.getStickRight().getKicker(0));
+                Assert.Equal(11, team.getStickRight().getKicker(0).getSteering().getTarget().getZ(), 3);
+            },
+            "ball 4 1.5 -14 0 0", "frames 5", () =>
+            {
+                new PassForwardState().enter(team.getStickRight().getKicker(1));
+                Assert.Equal(-11, team.getStickRight().getKicker(1).getSteering().getTarget().getZ(), 3);
+            });
+    }
+
+    [Fact]
+    public void BallIsBehindTheFirstRodOnTheSideOfEachTeamsGoal()
+    {
+        Play.Store();
+        Play.Run(Play.MATCH, Play.KICK_OFF, "ball 20 1.5 0 0 0", "frames 5", () =>
+            {
+                Assert.True(GameScript.pitch.getTeamBlue().isBallBehindFirstStick());
+                Assert.False(GameScript.pitch.getTeamRed().isBallBehindFirstStick());
+            },
+            "ball -20 1.5 0 0 0", "frames 5", () =>
+            {
+                Assert.False(GameScript.pitch.getTeamBlue().isBallBehindFirstStick());
+                Assert.True(GameScript.pitch.getTeamRed().isBallBehindFirstStick());
+            });
+    }
+
+    [Fact]
+    public void ScoreBoardShowsTimeAndChallengeFromItsFirstUpdate()
+    {
+        ScoreBoard board = new ScoreBoard(true);
+        board.updateTime(4000);
+        board.updateChallenge(-3, 2);
     }
 }

@@ -23,15 +23,20 @@ public class MoveStick : MonoBehaviour
 
     }
 
-    // Called at the fixed physics rate
-    private void FixedUpdate()
+    // Called every rendered frame: a release is reported in one frame only, which may have no
+    // physics step
+    private void Update()
     {
-
         // Check mouse button releases
         if (Input.GetButtonUp(primaryButton))
         {
             GuiScript.locked = false;
         }
+    }
+
+    // Called at the fixed physics rate
+    private void FixedUpdate()
+    {
 
         // Check clicks in game window
         if (Input.GetButtonDown(primaryButton))

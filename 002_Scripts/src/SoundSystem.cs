@@ -165,7 +165,7 @@ public class SoundSystem : MonoBehaviour
                 // 0..1.
                 double ballVelConstrained = (float) (Math.Min((int) Math.Round(ballVelAbsValue), 100) / 100.0);
 
-                play(ballToBack, 4, (float)ballVelConstrained);
+                play(ballToSideTable, 4, (float)ballVelConstrained);
             }
 
             // Ball hits back wall

@@ -218,6 +218,7 @@ namespace Assets.Scripts.Model
         private void showText(TextMember text, TextMember textEvent)
         {
             GuiScript.infoBoardText = text.Expression;
+            actualText = text;
             if (textEvent != null)
             {
                 GuiScript.eventText = textEvent.Expression;

@@ -404,6 +404,10 @@ namespace Assets.Scripts.Model
             if (team.getPSupportingKicker() == null)
             {
                 bestSupportPlayer = team.determineBestSupportingDefender();
+                if (bestSupportPlayer == null)
+                {
+                    return;
+                }
                 team.setPSupportingKicker(bestSupportPlayer);
                 supportDefense(team.getPSupportingKicker(), true);
             }

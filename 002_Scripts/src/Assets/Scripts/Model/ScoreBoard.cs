@@ -50,6 +50,9 @@ namespace Assets.Scripts.Model
             this.actualRight = 0;
             this.actualMinutes = 0;
             this.actualSeconds = 0;
+            this.textColon = new TextMember(":", new Vector3D(4, boardY, boardZ), bTop);
+            this.textMinus = new TextMember("-", new Vector3D(xPosLeft, boardY, boardZ), bTop);
+            fillNumbers(type);
         }
 
         /// <summary>

@@ -366,8 +366,9 @@ namespace Assets.Scripts.Model
 
         public bool isBallBehindFirstStick()
         {
-            // Compares the ball with the first figure of the right rod.
-            return pitch.getBall().getPosition().getX() < stickRight.getKicker(0).getPosition().getX();
+            // Compares the ball with the first figure of the right rod; the sign of the left rod
+            // gives the side of this team's goal.
+            return Math.Sign(stickLeft.getPosX()) * (pitch.getBall().getPosition().getX() - stickRight.getKicker(0).getPosition().getX()) > 0;
         }
 
         public bool isBallReachable()

@@ -106,6 +106,12 @@ namespace Assets.Scripts.Utils
                 newCoef = Math.Abs(b2 - a1) / originCoef;
             }
 
+            // A second interval that covers the whole first one overlaps it by the first's length.
+            if (a2 <= a1 && b2 >= b1)
+            {
+                newCoef = Math.Abs(b1 - a1) / originCoef;
+            }
+
             // A zero-length second interval strictly inside the first divides by zero and gives
             // infinity, which this clamp turns into 1.0.
             if (newCoef > 1.0)

@@ -29,7 +29,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.PrepareAttackStates {
  {
                 // Moves toward the centre line. E.g. radius 2, figure Z 5, ball Z 4: offset -(4 +
                 // 1) = -5, so Z 0.
-                double offsetUntilRadius = -Math.Sign(kickerPosition.getZ()) * (2 * ballRadius + (kickerPosition.getZ() - ballPosition.getZ()));
+                double offsetUntilRadius = -Math.Sign(kickerPosition.getZ()) * (2 * ballRadius + Math.Sign(kickerPosition.getZ()) * (kickerPosition.getZ() - ballPosition.getZ()));
                 firstStepPosition = kickerPosition.getZ() + offsetUntilRadius;
                 entity.getSteering().addTarget(new Vector3D(kickerPosition.getX(), kickerPosition.getY(), firstStepPosition), TargetMode.ZRELATIVE, ball);
                 // After the sidestep the following targets follow the ball fully rather than by
