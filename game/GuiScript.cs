@@ -148,10 +148,10 @@ public class GuiScript : MonoBehaviour
    {
       // The rotate zone is 2 * (12 + 8) + 12 = 52 high, reaching down over the buttons, label and
       // invert toggle. The shift zone is 40 high.
-      Rect controlsToggle = new Rect(rectRotateControl.x, rectRotateControl.y, rectRotateControl.width, 2 * (rectRotateControl.height + 8) + 12);
+      Rect rectRotateControlZone = new Rect(rectRotateControl.x, rectRotateControl.y, rectRotateControl.width, 2 * (rectRotateControl.height + 8) + 12);
       Rect rectShiftControlZone = new Rect(rectShiftControl.x, rectShiftControl.y, rectShiftControl.width, 2 * (rectShiftControl.height + 8));
 
-      if (controlsToggle.Contains(point) || rectShiftControlZone.Contains(point) || rectQualitySelection.Contains(point) || rectShowControl.Contains(point) || rectBackToMenu.Contains(point))
+      if (rectRotateControlZone.Contains(point) || rectShiftControlZone.Contains(point) || rectQualitySelection.Contains(point) || rectShowControl.Contains(point) || rectBackToMenu.Contains(point))
       {
 	     mouseWithinControl = true;
       }

@@ -43,7 +43,7 @@ public class MenuGUIScript : MonoBehaviour
     {
         GUI.skin = guiSkin;
         var labelStyle = ternaryGuiSkin.GetStyle("Label");
-        var mousePositon = Event.current.mousePosition;
+        var mousePosition = Event.current.mousePosition;
 
         GUI.Label(new Rect(400, 50, 150, 40), "FOOSACK", titleGuiSkin.GetStyle("Label"));
         GUI.Label(new Rect(420, 80, 150, 40), "ver. 1.3", versionGuiSkin.GetStyle("Label"));
@@ -54,12 +54,12 @@ public class MenuGUIScript : MonoBehaviour
         }
         // The controller flag keeps the downgrade error shown while the mouse stays over a button.
         // Hover text only replaces it once the pointer has left both buttons.
-        if (!controller && playButtonRect.Contains(mousePositon))
+        if (!controller && playButtonRect.Contains(mousePosition))
         {
             errorText = string.Empty;
             infoText = "GET ON THE NEXT LEVEL BY BEATING COMPUTER IN FOOSBALL - SCORE 5 GOALS TO WIN THE MATCH.";
         }
-        if (!controller && downgradeButtonRect.Contains(mousePositon))
+        if (!controller && downgradeButtonRect.Contains(mousePosition))
         {
             errorText = string.Empty;
             infoText = "IF IT'S TOO DIFFICULT FOR YOU TO PLAY ON THE CURRENT LEVEL, YOU CAN DECREASE IT.";
@@ -112,8 +112,8 @@ public class MenuGUIScript : MonoBehaviour
     /// </summary>
     private bool hoverSomeButton()
     {
-        Vector2 mousePositon = Event.current.mousePosition;
-        if (playButtonRect.Contains(mousePositon) || downgradeButtonRect.Contains(mousePositon))
+        Vector2 mousePosition = Event.current.mousePosition;
+        if (playButtonRect.Contains(mousePosition) || downgradeButtonRect.Contains(mousePosition))
         {
             return true;
         }

@@ -116,7 +116,7 @@ public class MoveStick : MonoBehaviour
         const double normalizer = 0.7;
         // Scales with the measured framerate relative to 40. At 40 fps the factor is 0.7; at 80
         // fps it is 1.4.
-        double multiplayer = normalizer * (GuiScript.actualFramerate / 40.0);
+        double multiplier = normalizer * (GuiScript.actualFramerate / 40.0);
         double shiftValue = GuiScript.shiftSliderValue;
         double rotateValue = GuiScript.rotateSliderValue;
         // Maps a 0..1 slider to a 0.5..2 factor: 0.25 gives 0.75, 0.5 gives 1.0 and 1.0 gives 2.0.
@@ -124,13 +124,13 @@ public class MoveStick : MonoBehaviour
         double rotateScalingFactor = (rotateValue < 0.5) ? (0.5 + rotateValue) : (2.0 * rotateValue);
         int rotateDirection = (GuiScript.invertRotation) ? 1 : -1;
         rigidbody.velocity =
-            transform.TransformDirection(new Vector3(0.0F, 0.0F, (float)(mouseY * 100 * multiplayer * shiftScalingFactor)));
+            transform.TransformDirection(new Vector3(0.0F, 0.0F, (float)(mouseY * 100 * multiplier * shiftScalingFactor)));
 
         double dv;
 
         dv = side == 1 ? mouseX : mouseX;
         rigidbody.angularVelocity =
-            transform.TransformDirection(new Vector3(0, 0, (float)(rotateDirection * dv * accelerator * 8 * multiplayer * rotateScalingFactor)));
+            transform.TransformDirection(new Vector3(0, 0, (float)(rotateDirection * dv * accelerator * 8 * multiplier * rotateScalingFactor)));
     }
 
 

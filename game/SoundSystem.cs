@@ -127,10 +127,10 @@ public class SoundSystem : MonoBehaviour
                 {
                     //assume contact is with the side
 
-                    const double recentBallStickZVel = -5.4; //found this by experiment, ratio of ball to stick vel
+                    const double ballToStickVelRatio = -5.4; //found this by experiment, ratio of ball to stick vel
                     // For side hits, ball speed is estimated as the stick's angular z speed times
                     // -5.4.
-                    double recentBallZVel = recentBallStickZVel * getRecentStickVelocity(collision, true).z;
+                    double recentBallZVel = ballToStickVelRatio * getRecentStickVelocity(collision, true).z;
                     double recentBallXVel = recentBallVelocity.x;
                     double xVelDiff = Math.Abs(recentBallZVel - recentBallXVel);
                     // the ball bounced off a side of the hitter

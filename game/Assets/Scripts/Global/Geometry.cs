@@ -112,7 +112,7 @@ public sealed class Geometry
     /// Signed distance from point to the line through pointA whose normal is A−B; the sign tells
     /// the side.
     /// </summary>
-    public static double isPointAtHalfPlane(Vector2D point, Vector2D pointA, Vector2D pointB)
+    public static double signedDistanceToLine(Vector2D point, Vector2D pointA, Vector2D pointB)
     {
         Vector2D normalVector = pointA.subtract(pointB);
         Vector2D normalVectorNorm = normalVector.normalVector();

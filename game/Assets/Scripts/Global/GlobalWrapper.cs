@@ -16,7 +16,7 @@ namespace Assets.Scripts.Global {
             this.mapCoordinates = mapCoordinates;
         }
 
-        public GameObjectWrapper GameObjecWrapper {
+        public GameObjectWrapper GameObjectWrapper {
             get { return gameObjectWrapper; }
         }
 

@@ -177,12 +177,12 @@ namespace Assets.Scripts.Model
         /// </summary>
         public double distanceToVector(Vector2D vector)
         {
-            var vRight = new Vector3D(getSteerMiddle()); // rotation middle
-            var vRight2D = vRight.getXYVector();
-            var vLeft = new Vector3D(getSteerBottom()); // rotation end (bottom)
-            var vLeft2D = vLeft.getXYVector();
+            var vMiddle = new Vector3D(getSteerMiddle()); // rotation middle
+            var vMiddle2D = vMiddle.getXYVector();
+            var vBottom = new Vector3D(getSteerBottom()); // rotation end (bottom)
+            var vBottom2D = vBottom.getXYVector();
 
-            var distance = Geometry.isPointAtHalfPlane(vector, vRight2D, vLeft2D);
+            var distance = Geometry.signedDistanceToLine(vector, vMiddle2D, vBottom2D);
             return distance;
         }
 

@@ -438,27 +438,27 @@ namespace Assets.Scripts.Model
 
         public GameObjectWrapper getObjectFloor()
         {
-            return wrapper_floor.GameObjecWrapper;
+            return wrapper_floor.GameObjectWrapper;
         }
 
         public GameObjectWrapper getObjectRMantinel()
         {
-            return wrapper_rMantinel.GameObjecWrapper;
+            return wrapper_rMantinel.GameObjectWrapper;
         }
 
         public GameObjectWrapper getObjectLMantinel()
         {
-            return wrapper_lMantinel.GameObjecWrapper;
+            return wrapper_lMantinel.GameObjectWrapper;
         }
 
         public GameObjectWrapper getObjectBranaPredni()
         {
-            return wrapper_branaPredni.GameObjecWrapper;
+            return wrapper_branaPredni.GameObjectWrapper;
         }
 
         public GameObjectWrapper getObjectBranaZadni()
         {
-            return wrapper_branaZadni.GameObjecWrapper;
+            return wrapper_branaZadni.GameObjectWrapper;
         }
 
         public Team getTeamRed()

@@ -133,12 +133,12 @@ namespace Assets.Scripts.Model
         {
             this.listKickers.Add(kicker);
 
-            double currentKickerMinZPos = kicker.getZone().getBottom();
-            double currentKickerMaxZPos = kicker.getZone().getTop();
-            if (currentKickerMinZPos > zMax)
-                zMax = currentKickerMinZPos;
-            if (currentKickerMaxZPos < zMin)
-                zMin = currentKickerMaxZPos;
+            double currentKickerMaxZPos = kicker.getZone().getBottom();
+            double currentKickerMinZPos = kicker.getZone().getTop();
+            if (currentKickerMaxZPos > zMax)
+                zMax = currentKickerMaxZPos;
+            if (currentKickerMinZPos < zMin)
+                zMin = currentKickerMinZPos;
         }
 
         public bool isInFront(double x)
@@ -177,12 +177,12 @@ namespace Assets.Scripts.Model
 
         public double getPosY()
         {
-            return this.globalWrapper.GameObjecWrapper.Position.y;
+            return this.globalWrapper.GameObjectWrapper.Position.y;
         }
 
         public double getPosX()
         {
-            return this.globalWrapper.GameObjecWrapper.Position.x;
+            return this.globalWrapper.GameObjectWrapper.Position.x;
         }
 
         public double getZMin()

@@ -52,7 +52,7 @@ namespace Assets.Scripts.Model
 
         public enum TeamColor { teamred, teamblue };
 
-        public Team(TeamColor entityType, Goal goalHome, Goal goalOpponent, Pitch pitch, int level, int modelType)
+        public Team(TeamColor teamColor, Goal goalHome, Goal goalOpponent, Pitch pitch, int level, int modelType)
         {
             this.goalHome = goalHome;
             this.goalOpponent = goalOpponent;
@@ -60,7 +60,7 @@ namespace Assets.Scripts.Model
 
             this.listKickers = new List<Kicker>();
 
-            this.teamColor = entityType;
+            this.teamColor = teamColor;
 
             this.pSupportSpotCalc = new SupportSpotCalculator(this, Params.SUPPORT_SPOT_CHANGE_Z_RANGE);
             this.modelType = modelType;
@@ -450,27 +450,27 @@ namespace Assets.Scripts.Model
         /// </summary>
         public bool createPlayers(GlobalWrapper stickLeftGlobalWrapper, GlobalWrapper stickRightGlobalWrapper)
         {
-            string objectName;
-            string kickerNameCommon;
+            string stickLeftName;
+            string stickRightName;
 
             if (this.teamColor == TeamColor.teamred)
             {
-                objectName = ModelNames.COMPUTER_STICK_LEFT;
-                kickerNameCommon = ModelNames.COMPUTER_STICK_RIGHT;
+                stickLeftName = ModelNames.COMPUTER_STICK_LEFT;
+                stickRightName = ModelNames.COMPUTER_STICK_RIGHT;
             }
             else
             {
-                objectName = ModelNames.PLAYER_STICK_LEFT;
-                kickerNameCommon = ModelNames.PLAYER_STICK_RIGHT;
+                stickLeftName = ModelNames.PLAYER_STICK_LEFT;
+                stickRightName = ModelNames.PLAYER_STICK_RIGHT;
             }
 
-            int iNumSticksLeft = 1;
-            this.stickLeft = new Stick(this, objectName, stickLeftGlobalWrapper, skill.getMaxStickShift(), skill.getMaxStickRotate(),
-                Params.ROTATE_SPEED_DIST_UNIT_LEFT_STICK, Params.REAL_SHIFT_SPEED_UNIT, Params.REAL_ROTATE_SPEED_UNIT_LEFT_STICK, objectName + (++Team.stickId));
+            int iNumKickersLeft = 1;
+            this.stickLeft = new Stick(this, stickLeftName, stickLeftGlobalWrapper, skill.getMaxStickShift(), skill.getMaxStickRotate(),
+                Params.ROTATE_SPEED_DIST_UNIT_LEFT_STICK, Params.REAL_SHIFT_SPEED_UNIT, Params.REAL_ROTATE_SPEED_UNIT_LEFT_STICK, stickLeftName + (++Team.stickId));
 
-            int iNumSticksRight = 2;
-            this.stickRight = new Stick(this, kickerNameCommon, stickRightGlobalWrapper, skill.getMaxStickShift(), skill.getMaxStickRotate(),
-                Params.ROTATE_SPEED_DIST_UNIT_RIGHT_STICK, Params.REAL_SHIFT_SPEED_UNIT, Params.REAL_ROTATE_SPEED_UNIT_RIGHT_STICK, kickerNameCommon + (++Team.stickId));
+            int iNumKickersRight = 2;
+            this.stickRight = new Stick(this, stickRightName, stickRightGlobalWrapper, skill.getMaxStickShift(), skill.getMaxStickRotate(),
+                Params.ROTATE_SPEED_DIST_UNIT_RIGHT_STICK, Params.REAL_SHIFT_SPEED_UNIT, Params.REAL_ROTATE_SPEED_UNIT_RIGHT_STICK, stickRightName + (++Team.stickId));
 
             double zoneOffset = 3;
             zoneOffset += pitch.getObjectLMantinel().Position.z - goalHome.getVBottomPost().getZ();
@@ -480,7 +480,7 @@ namespace Assets.Scripts.Model
             double centerZ = pitch.getObjectRMantinel().Position.z + centerOffset;
             double[] zoneRangeGK = { pitch.getObjectLMantinel().Position.z, centerZ };
             double[] goalKeeperZoneRange = { -18, 18 };
-            for (int i = 0; i < iNumSticksLeft; i++)
+            for (int i = 0; i < iNumKickersLeft; i++)
             {
                 // Two values per rod-figure in the range arrays, read as (bottom, top) pairs at
                 // 2*i and 2*i+1.
@@ -495,12 +495,12 @@ namespace Assets.Scripts.Model
             // The field figures' zones meet at z 0 and each is widened by bonusOffset; Zone
             // removes that same offset again for the strict horizon.
             double[] zoneRangeKicker = { pitch.getObjectLMantinel().Position.z - bonusOffset, 0 + bonusOffset, 0 - bonusOffset, pitch.getObjectRMantinel().Position.z - centerOffset + bonusOffset };
-            double[] maxStickRotateKickers = { 0.5, Params.MAX_STICK_Z_RANGE, -Params.MAX_STICK_Z_RANGE, -0.5 };
-            for (int i = 0; i < iNumSticksRight; i++)
+            double[] fieldKickerConstraints = { 0.5, Params.MAX_STICK_Z_RANGE, -Params.MAX_STICK_Z_RANGE, -0.5 };
+            for (int i = 0; i < iNumKickersRight; i++)
             {
                 Zone zone = new Zone(stickRight.getPosX(), zoneRangeKicker[2 * i], zoneRangeKicker[2 * i + 1], bonusOffset);
                 Kicker kicker = new Kicker(this, stickRight, stickLeft, zone, Kicker.KickerRole.fieldkicker, Params.CHANGE_CONTROL_DELAY, 
-                    maxStickRotateKickers[2 * i], maxStickRotateKickers[2 * i + 1], ModelNames.KICKER + (i + 1), ModelNames.KICKER + (++Team.kickerId));
+                    fieldKickerConstraints[2 * i], fieldKickerConstraints[2 * i + 1], ModelNames.KICKER + (i + 1), ModelNames.KICKER + (++Team.kickerId));
                 listKickers.Add(kicker);
                 stickRight.registerKicker(kicker);
             }

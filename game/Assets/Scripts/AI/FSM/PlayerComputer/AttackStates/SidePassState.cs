@@ -26,7 +26,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.AttackStates {
             entity.getSteering().setTargetLevelOn();
             entity.getSteering().setSeekOn();
             double middleDistance = 1;
-            Vector3D BestZPosition = entity.getAvoidanceVector(new Vector3D(ballPosition.getX(), ballPosition.getY(), managerPosition.getZ()), middleDistance);
+            Vector3D bestZPosition = entity.getAvoidanceVector(new Vector3D(ballPosition.getX(), ballPosition.getY(), managerPosition.getZ()), middleDistance);
             // True when the figure is farther from the centre line than the ball on the same side,
             // so no detour around the ball is needed.
             bool isOnOtherSide = Math.Sign(managerPosition.getZ() - ballPosition.getZ()) == Math.Sign(managerPosition.getZ());
@@ -45,13 +45,13 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.AttackStates {
                 entity.getSteering().addTarget(new Vector3D(managerPosition.getX(), managerPosition.getY(), moveZ), TargetMode.RELATIVE, ball);
             } else {
                 if (!isOnOtherSide) {
-                    entity.getSteering().addTarget(BestZPosition, TargetMode.LEVELRELATIVE, ball);
-                    entity.getSteering().addTarget(new Vector3D(BestZPosition.getX(), BestZPosition.getY(), moveZ), TargetMode.RELATIVE, ball);
+                    entity.getSteering().addTarget(bestZPosition, TargetMode.LEVELRELATIVE, ball);
+                    entity.getSteering().addTarget(new Vector3D(bestZPosition.getX(), bestZPosition.getY(), moveZ), TargetMode.RELATIVE, ball);
                 }
             }
             double offset = entity.getSkill().getSidePassOffset();
             // Step back by four times the skill offset in X before the final push.
-            entity.getSteering().addTarget(new Vector3D(BestZPosition.getX() - 4 * offset, BestZPosition.getY(), moveZ), TargetMode.RELATIVE, ball);
+            entity.getSteering().addTarget(new Vector3D(bestZPosition.getX() - 4 * offset, bestZPosition.getY(), moveZ), TargetMode.RELATIVE, ball);
             entity.getSteering().addTarget(new Vector3D(ballPosition.getX(), ballPosition.getY(), ballPosition.getZ()), TargetMode.RELATIVE, ball);
             entity.getSteering().setSpeed(new StickVector(entity.getSkill().getSidePassShift(), entity.getSkill().getSidePassRotate()));
         }

@@ -50,8 +50,8 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.PrepareAttackStates {
 
             Kicker passReceiver = entity.getTeam().getPGoalKeeper();
             // The receiver is only woken if the ball's Z lies 4 inside its reach at both ends.
-            double receiverDelayingForceSetNotContrarily = 4;
-            if (Interval.isInOpenInterval(ballPosition.getZ(), passReceiver.getBottomConstraint() + receiverDelayingForceSetNotContrarily, passReceiver.getUpperConstraint() - receiverDelayingForceSetNotContrarily))
+            double receiverReachMargin = 4;
+            if (Interval.isInOpenInterval(ballPosition.getZ(), passReceiver.getBottomConstraint() + receiverReachMargin, passReceiver.getUpperConstraint() - receiverReachMargin))
  {
                 // Changes the goalkeeper's state from here; needs a goalkeeper, as the call is not
                 // checked for null.

@@ -20,8 +20,8 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.PrepareAttackStates {
             Vector3D ballPosition = entity.getBallPosition();
             // 0 when the ball is at Z 0, which sends the target to Z 0.
             double moveSide = Math.Sign(ballPosition.getZ());
-            Vector3D avodance = entity.getAvoidanceVector(ball.getPosition(), 1);
-            entity.getSteering().setTarget(new Vector3D(avodance.getX(), avodance.getY(), 40*moveSide), TargetMode.LEVELRELATIVE,ball);
+            Vector3D avoidance = entity.getAvoidanceVector(ball.getPosition(), 1);
+            entity.getSteering().setTarget(new Vector3D(avoidance.getX(), avoidance.getY(), 40*moveSide), TargetMode.LEVELRELATIVE,ball);
          
         }
 
