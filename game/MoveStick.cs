@@ -56,8 +56,6 @@ public class MoveStick : MonoBehaviour
         }
 
 
-        // -1 or 1
-        double side = 0;
         double accelerator = 1;
 
 
@@ -78,7 +76,6 @@ public class MoveStick : MonoBehaviour
             mouseX = Input.GetAxis("Mouse X");
             mouseY = Input.GetAxis("Mouse Y");
 
-            side = (mouseX > 0) ? 1 : -1;
             otherStick.GetComponent<MoveStick>().pressed = false;
             pressed = true;
         }
@@ -92,8 +89,6 @@ public class MoveStick : MonoBehaviour
                 accelerator = 2.5;
                 mouseX = Input.GetAxisRaw("Mouse X");
                 mouseY = Input.GetAxisRaw("Mouse Y");
-
-                side = (mouseX > 0) ? 1 : -1;
             }
             else
             {
@@ -126,11 +121,8 @@ public class MoveStick : MonoBehaviour
         rigidbody.velocity =
             transform.TransformDirection(new Vector3(0.0F, 0.0F, (float)(mouseY * 100 * multiplier * shiftScalingFactor)));
 
-        double dv;
-
-        dv = side == 1 ? mouseX : mouseX;
         rigidbody.angularVelocity =
-            transform.TransformDirection(new Vector3(0, 0, (float)(rotateDirection * dv * accelerator * 8 * multiplier * rotateScalingFactor)));
+            transform.TransformDirection(new Vector3(0, 0, (float)(rotateDirection * mouseX * accelerator * 8 * multiplier * rotateScalingFactor)));
     }
 
 

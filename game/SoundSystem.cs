@@ -106,8 +106,6 @@ public class SoundSystem : MonoBehaviour
             { //ball hits a kicker
 
                 Vector3 normal = contact.normal;
-                Vector3 impulse = collision.impactForceSum;
-                float zNormal = Math.Abs(normal.z);
                 // A normal that lies mostly along z is treated as a hit on the figure's face.
                 if (Math.Abs(normal.x) < 0.5 && Math.Abs(normal.y) < 0.5)
                 { //assume contact is with face
@@ -163,9 +161,9 @@ public class SoundSystem : MonoBehaviour
                 double ballVelAbsValue = Math.Abs(recentBallVelocity.z);
                 // The z speed is rounded, capped at 100 and divided by 100, giving a volume of
                 // 0..1.
-                double ballVelConstrained = (float) (Math.Min((int) Math.Round(ballVelAbsValue), 100) / 100.0);
+                float ballVelConstrained = (float) (Math.Min((int) Math.Round(ballVelAbsValue), 100) / 100.0);
 
-                play(ballToSideTable, 4, (float)ballVelConstrained);
+                play(ballToSideTable, 4, ballVelConstrained);
             }
 
             // Ball hits back wall
@@ -174,9 +172,9 @@ public class SoundSystem : MonoBehaviour
 
                 double ballVelAbsValue = Math.Abs(recentBallVelocity.x);
                 // The x speed is capped at 200, so the volume ranges from 0 to 2.
-                double ballVelConstrained = (float) (Math.Min((int) Math.Round(ballVelAbsValue), 200) / 100.0);
+                float ballVelConstrained = (float) (Math.Min((int) Math.Round(ballVelAbsValue), 200) / 100.0);
 
-                play(ballToBack, 5, (float)ballVelConstrained);
+                play(ballToBack, 5, ballVelConstrained);
 
             }
 

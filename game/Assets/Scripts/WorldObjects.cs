@@ -99,8 +99,8 @@ namespace Assets.Scripts
             // The figure radius is the distance in the XY plane between the middle and bottom
             // steer points of the computer's left rod's first figure. Every figure is assumed to
             // share it.
-            this.kickerRadius = new Vector3D(((Transform)(gameObjectComputerStickLeftKicker1.transform.Find(ModelNamesGlobal.STEER_MIDDLE))).transform.position)
-                                     .getXYVector().distanceTo(new Vector3D(((Transform)(gameObjectComputerStickLeftKicker1.transform.Find(ModelNamesGlobal.STEER_BOTTOM))).transform.position).getXYVector());
+            this.kickerRadius = new Vector3D(gameObjectComputerStickLeftKicker1.transform.Find(ModelNamesGlobal.STEER_MIDDLE).transform.position)
+                                     .getXYVector().distanceTo(new Vector3D(gameObjectComputerStickLeftKicker1.transform.Find(ModelNamesGlobal.STEER_BOTTOM).transform.position).getXYVector());
 
         }
 
@@ -157,14 +157,12 @@ namespace Assets.Scripts
         /// </summary>
         public GlobalWrapper ActualBallWrapper()
         {
-            GlobalWrapper retVal = new GlobalWrapper(new GameObjectWrapper(this.gameObjectBall.position), new RigidbodyWrapper(this.rigidbodyBall.velocity, this.rigidbodyBall.angularVelocity, this.rigidbodyBall.position), null);
-            return retVal;
+            return new GlobalWrapper(new GameObjectWrapper(this.gameObjectBall.position), new RigidbodyWrapper(this.rigidbodyBall.velocity, this.rigidbodyBall.angularVelocity, this.rigidbodyBall.position), null);
         }
 
         public GlobalWrapper ActualComputerStickLeftWrapper()
         {
-            GlobalWrapper retVal = new GlobalWrapper(new GameObjectWrapper(this.gameObjectComputerStickLeft.position), new RigidbodyWrapper(this.rigidbodyComputerStickLeft.velocity, this.rigidbodyComputerStickLeft.angularVelocity, this.rigidbodyComputerStickLeft.position), null);
-            return retVal;
+            return new GlobalWrapper(new GameObjectWrapper(this.gameObjectComputerStickLeft.position), new RigidbodyWrapper(this.rigidbodyComputerStickLeft.velocity, this.rigidbodyComputerStickLeft.angularVelocity, this.rigidbodyComputerStickLeft.position), null);
         }
 
         /// <summary>
@@ -180,8 +178,7 @@ namespace Assets.Scripts
 
         public GlobalWrapper ActualComputerStickRightWrapper()
         {
-            GlobalWrapper retVal = new GlobalWrapper(new GameObjectWrapper(this.gameObjectComputerStickRight.position), new RigidbodyWrapper(this.rigidbodyComputerStickRight.velocity, this.rigidbodyComputerStickRight.angularVelocity, this.rigidbodyComputerStickRight.position), null);
-            return retVal;
+            return new GlobalWrapper(new GameObjectWrapper(this.gameObjectComputerStickRight.position), new RigidbodyWrapper(this.rigidbodyComputerStickRight.velocity, this.rigidbodyComputerStickRight.angularVelocity, this.rigidbodyComputerStickRight.position), null);
         }
 
         /// <summary>
@@ -198,8 +195,7 @@ namespace Assets.Scripts
 
         public GlobalWrapper ActualPlayerStickLeftWrapper()
         {
-            GlobalWrapper retVal = new GlobalWrapper(new GameObjectWrapper(this.gameObjectPlayerStickLeft.position), new RigidbodyWrapper(this.rigidbodyPlayerStickLeft.velocity, this.rigidbodyPlayerStickLeft.angularVelocity, this.rigidbodyPlayerStickLeft.position), null);
-            return retVal;
+            return new GlobalWrapper(new GameObjectWrapper(this.gameObjectPlayerStickLeft.position), new RigidbodyWrapper(this.rigidbodyPlayerStickLeft.velocity, this.rigidbodyPlayerStickLeft.angularVelocity, this.rigidbodyPlayerStickLeft.position), null);
         }
 
         public IList<GlobalWrapper> ActualPlayerStickLeftKickersWrapper()
@@ -212,8 +208,7 @@ namespace Assets.Scripts
 
         public GlobalWrapper ActualPlayerStickRightWrapper()
         {
-            GlobalWrapper retVal = new GlobalWrapper(new GameObjectWrapper(this.gameObjectPlayerStickRight.position), new RigidbodyWrapper(this.rigidbodyPlayerStickRight.velocity, this.rigidbodyPlayerStickRight.angularVelocity, this.rigidbodyPlayerStickRight.position), null);
-            return retVal;
+            return new GlobalWrapper(new GameObjectWrapper(this.gameObjectPlayerStickRight.position), new RigidbodyWrapper(this.rigidbodyPlayerStickRight.velocity, this.rigidbodyPlayerStickRight.angularVelocity, this.rigidbodyPlayerStickRight.position), null);
         }
 
         public IList<GlobalWrapper> ActualPlayerStickRightKickersWrapper()

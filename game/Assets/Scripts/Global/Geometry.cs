@@ -16,12 +16,11 @@ public sealed class Geometry
     /// </summary>
     public static double objectFutureZPosition(Vector3D objectPosition, Vector3D objectVelocity, double futureX)
     {
-        double xDiff = objectPosition.getX();
-        double xNow = futureX;
+        double actualXPosition = objectPosition.getX();
         double velocityStepX = objectVelocity.getX();
         // Fraction of velocity steps needed to reach futureX; zero x-velocity divides by zero and
         // gives infinity or NaN.
-        double velocityCoefStepZ = (xNow - xDiff) / velocityStepX;
+        double velocityCoefStepZ = (futureX - actualXPosition) / velocityStepX;
 
         double actualZPosition = objectPosition.getZ();
 
@@ -152,18 +151,15 @@ public sealed class Geometry
 
         double bX = bottom.getX();
         double bY = bottom.getY();
-        double bZ = bottom.getZ();
 
 
         // transformation to (0, 0)
         double cX = bX - aX;
         double cY = bY - aY;
-        double cZ = bZ - aZ;
 
 
         double dX = cX * Math.Cos(angle) - cY * Math.Sin(angle);
         double dY = cX * Math.Sin(angle) + cY * Math.Cos(angle);
-        double dZ = bZ;
 
 
         // transformation to (a.X, a.Y)

@@ -121,8 +121,7 @@ namespace Assets.Scripts.Model
             double x = getPosition().getX() + Params.AI_UPDATE_INTERVAL * (v.getX() * this.getDistUnit());
             double y = getPosition().getY();
             double z = getPosition().getZ() + Params.AI_UPDATE_INTERVAL * (v.getZ() * this.getDistUnit());
-            Vector3D future = new Vector3D(x, y, z);
-            return future;
+            return new Vector3D(x, y, z);
         }
 
 

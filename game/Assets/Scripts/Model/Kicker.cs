@@ -182,8 +182,7 @@ namespace Assets.Scripts.Model
             var vBottom = new Vector3D(getSteerBottom()); // rotation end (bottom)
             var vBottom2D = vBottom.getXYVector();
 
-            var distance = Geometry.signedDistanceToLine(vector, vMiddle2D, vBottom2D);
-            return distance;
+            return Geometry.signedDistanceToLine(vector, vMiddle2D, vBottom2D);
         }
 
         public bool atZBall()
@@ -250,9 +249,7 @@ namespace Assets.Scripts.Model
         /// </summary>
         public Vector3D getPosition()
         {
-            var steerBottom = getSteerBottom();
-            var position = new Vector3D(steerBottom.x, getSteerBottom().y, getSteerMiddle().z);
-            return position;
+            return new Vector3D(steerBottom.x, steerBottom.y, steerMiddle.z);
         }
 
         public Vector3D getPivotPosition()

@@ -168,8 +168,7 @@ namespace Assets.Scripts.Steering
 
         public StickVector seek(Vector3D target, double speed, Deceleration deceleration)
         {
-            double sp = Math.Abs(speed);
-            speed = sp;
+            speed = Math.Abs(speed);
             // The shift already commanded this step is converted to distance, so the delta is
             // measured from where the rod is heading.
             double currentStickShift = pKicker.getStick().SvResult.getStickShift() * pKicker.getStick().getRealShiftSpeedUnit();
@@ -198,8 +197,7 @@ namespace Assets.Scripts.Steering
 
             double stickMove = direction * speed; // shifting sign, moves the kicker in the right direction            
 
-            StickVector sv = new StickVector(stickMove, 0);
-            return sv;
+            return new StickVector(stickMove, 0);
         }
 
         public StickVector seekOnBall(Vector3D target, double speed)
@@ -250,8 +248,7 @@ namespace Assets.Scripts.Steering
 
             double stickRotate = direction * speed;
 
-            StickVector sv = new StickVector(0, stickRotate);
-            return sv;
+            return new StickVector(0, stickRotate);
         }
 
         public StickVector shootLevel(Vector2D target, double speed, Deceleration deceleration)
@@ -455,14 +452,12 @@ namespace Assets.Scripts.Steering
 
         public void changeStickSpeed(double stickShift)
         {
-            StickVector speed = new StickVector(stickShift, svSpeed.getStickRotate());
-            setSpeed(speed);
+            setSpeed(new StickVector(stickShift, svSpeed.getStickRotate()));
         }
 
         public void changeRotateSpeed(double stickRotate)
         {
-            StickVector speed = new StickVector(svSpeed.getStickShift(), stickRotate);
-            setSpeed(speed);
+            setSpeed(new StickVector(svSpeed.getStickShift(), stickRotate));
         }
 
         public StickVector getSpeed()

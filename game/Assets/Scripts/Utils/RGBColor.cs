@@ -71,10 +71,9 @@ namespace Assets.Scripts.Utils
         /// </summary>
         public RGBColor getGradientDifference(RGBColor targetColor, double timeDivisionUnit)
         {
-            RGBColor retVal = new RGBColor((int)Math.Ceiling((targetColor.getR() - this.getR()) / timeDivisionUnit), 
-                                           (int)Math.Ceiling((targetColor.getG() - this.getG()) / timeDivisionUnit), 
-                                           (int)Math.Ceiling((targetColor.getB() - this.getB()) / timeDivisionUnit));
-            return retVal;
+            return new RGBColor((int)Math.Ceiling((targetColor.getR() - this.getR()) / timeDivisionUnit), 
+                                (int)Math.Ceiling((targetColor.getG() - this.getG()) / timeDivisionUnit), 
+                                (int)Math.Ceiling((targetColor.getB() - this.getB()) / timeDivisionUnit));
         }
 
         /// <summary>

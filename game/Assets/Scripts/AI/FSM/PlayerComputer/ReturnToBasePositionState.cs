@@ -25,8 +25,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer
 
             // Moves at the stick's maximum shift and rotate speed so positions are restored
             // quickly.
-            var speedVector = new StickVector(entity.getStick().getMaxStickShift(), entity.getStick().getMaxStickRotate());
-            entity.getSteering().setSpeed(speedVector);
+            entity.getSteering().setSpeed(new StickVector(entity.getStick().getMaxStickShift(), entity.getStick().getMaxStickRotate()));
         }
 
         void IState<Model.Kicker>.execute(Model.Kicker entity)

@@ -33,8 +33,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer
 
             entity.getSteering().setTarget(new Vector3D(ballPosition.getX(), ballPosition.getY(), zTarget));
 
-            var speedVector = new StickVector(entity.getSkill().getClampBallShift(), entity.getSkill().getClampBallRotate());
-            entity.getSteering().setSpeed(speedVector);
+            entity.getSteering().setSpeed(new StickVector(entity.getSkill().getClampBallShift(), entity.getSkill().getClampBallRotate()));
         }
 
         void IState<Kicker>.execute(Kicker entity)

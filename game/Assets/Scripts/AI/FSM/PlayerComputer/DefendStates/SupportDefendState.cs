@@ -24,8 +24,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.DefendStates {
             // every frame.
             if (!(nextSpot.Equals(entity.getSteering().getTarget()))) // falls noch nicht da hin navigiert werden soll
  {
-                Vector3D nextTarget = nextSpot;
-                entity.getSteering().setTarget(nextTarget);
+                entity.getSteering().setTarget(nextSpot);
                 entity.requestControll();
             } else {
                 if (entity.atZTarget()) // falls das Ziel erreicht wurde, dann übernimmt Reaction, das Problem ist, dass wenn SeekOn von Reaction und Support fällt und danach nur SeekOff kommt, dann seekt er gar nicht mehr, obwohl vorher von reaction geseekt wurde, drum controls zurückgegeben da reaction eh gerade FollowingState ist

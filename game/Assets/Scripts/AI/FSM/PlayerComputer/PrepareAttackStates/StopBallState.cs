@@ -25,8 +25,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.PrepareAttackStates
             entity.getSteering().setTargetLevelOn();
             entity.getSteering().setSeekOn();
 
-            var speedVector = new StickVector(entity.getSkill().getStopBallShift(), entity.getSkill().getStopBallRotate());
-            entity.getSteering().setSpeed(speedVector);
+            entity.getSteering().setSpeed(new StickVector(entity.getSkill().getStopBallShift(), entity.getSkill().getStopBallRotate()));
         }
 
         void IState<Kicker>.execute(Kicker entity)

@@ -27,8 +27,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.PrepareAttackStates
                 new Vector3D(entity.getStick().getPosX(), entity.getSteerBottomYVertical(), entity.getBallPosition().getZ()),
                 TargetMode.ZRELATIVE, entity.getBall());
 
-            var speedVector = new StickVector(entity.getSkill().getWaitForPassShift(), entity.getSkill().getWaitForPassRotate());
-            entity.getSteering().setSpeed(speedVector);
+            entity.getSteering().setSpeed(new StickVector(entity.getSkill().getWaitForPassShift(), entity.getSkill().getWaitForPassRotate()));
         }
 
         void IState<Kicker>.execute(Kicker entity)
