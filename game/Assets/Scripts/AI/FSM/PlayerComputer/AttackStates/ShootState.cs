@@ -42,13 +42,12 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.AttackStates {
             Vector3D shootTarget = entity.getAvoidanceVector(new Vector3D(ballPosition.getX(), ballPosition.getY(), shootPositionZ), 1);
             entity.getSteering().addTarget(shootTarget, TargetMode.LEVELRELATIVE, ball);
 
-            // A quarter-turn back by -0.196 rad (pi/16) before the swing, kept at the shoot X in
-            // Z.
-            Vector3D firstOrbitTarget = entity.getFuturePositionAfterRotation(new Vector3D(shootTarget.getX(), shootTarget.getY(), shootX), -0.19634954084936207);
+            // A turn back by pi/16 before the swing, kept at the shoot X in Z.
+            Vector3D firstOrbitTarget = entity.getFuturePositionAfterRotation(new Vector3D(shootTarget.getX(), shootTarget.getY(), shootX), -Math.PI / 16);
             entity.getSteering().addTarget(firstOrbitTarget, TargetMode.RELATIVE,ball);
 
             // The swing itself is a quarter turn (pi/2) from the lined-up position.
-            Vector3D lastOrbitTarget = entity.getFuturePositionAfterRotation(shootTarget, 1.5707963267948966);
+            Vector3D lastOrbitTarget = entity.getFuturePositionAfterRotation(shootTarget, Math.PI / 2);
             entity.getSteering().addTarget(new Vector3D(lastOrbitTarget.getX(), lastOrbitTarget.getY(), shootX), TargetMode.ZRELATIVE,ball);
 
             entity.getSteering().setShootLevelOn();

@@ -34,8 +34,8 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.PrepareAttackStates {
             entity.getSteering().addTarget(decoy, TargetMode.LEVELRELATIVE, ball);
             entity.getSteering().addTarget(new Vector3D(decoy.getX(), decoy.getY(), ballPosition.getZ()), TargetMode.RELATIVE, ball);
 
-            double offsetAngle = 1.0471975511965976;
-            Vector3D firstTarget = entity.getFuturePositionAfterRotation(decoy, 0.39269908169872414);
+            double offsetAngle = Math.PI / 3;
+            Vector3D firstTarget = entity.getFuturePositionAfterRotation(decoy, Math.PI / 8);
             Vector3D secondTarget = entity.getFuturePositionAfterRotation(decoy, -offsetAngle);
             entity.getSteering().addTarget(new Vector3D(firstTarget.getX(), firstTarget.getY(), ballPosition.getZ()), TargetMode.RELATIVE,ball);
             entity.getSteering().addTarget(new Vector3D(secondTarget.getX(), secondTarget.getY(), ballPosition.getZ()), TargetMode.RELATIVE,ball);
