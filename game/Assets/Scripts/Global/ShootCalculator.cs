@@ -25,15 +25,15 @@ public class ShootCalculator
         // giving one diameter.
         this.range = 2 * shootObject.getProperties()[0];
 
-        ShootWeightInfo llwInfo = new ShootWeightInfo(1, 0.6, 0.4, 1);
-        ShootWeightInfo lwInfo = new ShootWeightInfo(1, 0.5, 0.5, 1);
+        ShootWeightInfo sideWeightInfo = new ShootWeightInfo(1, 0.6, 0.4, 1);
+        ShootWeightInfo centerWeightInfo = new ShootWeightInfo(1, 0.5, 0.5, 1);
 
         this.mapZones = new Dictionary<string, ShootZone>();
         // The zone bounds are offsets from the ball's z; the side zones extend from the centre
         // zone out to each mantinel.
-        mapZones.Add("center", new ShootZone(-range, range, lwInfo));
-        mapZones.Add("right", new ShootZone(shooter.getTeam().getPitch().getObjectRMantinel().Position.z, -range, llwInfo));
-        mapZones.Add("left", new ShootZone(range, shooter.getTeam().getPitch().getObjectLMantinel().Position.z, llwInfo));
+        mapZones.Add("center", new ShootZone(-range, range, centerWeightInfo));
+        mapZones.Add("right", new ShootZone(shooter.getTeam().getPitch().getObjectRMantinel().Position.z, -range, sideWeightInfo));
+        mapZones.Add("left", new ShootZone(range, shooter.getTeam().getPitch().getObjectLMantinel().Position.z, sideWeightInfo));
     }
 
     public double getShootPosition(double objectZ, Team defendingTeam)

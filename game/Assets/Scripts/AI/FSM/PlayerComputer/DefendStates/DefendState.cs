@@ -42,7 +42,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.DefendStates {
         }
 
         public void execute(Kicker entity) {
-            double myX = entity.getBallPosition().getX();
+            double ballX = entity.getBallPosition().getX();
             Ball.Speed ballSpeed = entity.getTeam().getPitch().getBall().getSpeed();
 
             // After a touch, wait for the ball to leave the zone before handing over, so the state
@@ -52,7 +52,7 @@ namespace Assets.Scripts.AI.FSM.PlayerComputer.DefendStates {
                 return; // Übergangsbetrachtung für Abkippen um einzelne Frame zu vermeiden wo noch nicht recht bWaitForImpactOn wegen Warten auf onCollision-Footballdirigent
             } else {
                 // irgendein Ball von links an den rechten Stab oder von rechts an den linken Stab
-                if ((((int)ballSpeed >= -1) && (entity.getStick().isInFront( myX))) || ((entity.getStick().isBehind(myX) &&((int)ballSpeed <= 1)) && ((int)ballSpeed >= -1))) {
+                if ((((int)ballSpeed >= -1) && (entity.getStick().isInFront( ballX))) || ((entity.getStick().isBehind(ballX) &&((int)ballSpeed <= 1)) && ((int)ballSpeed >= -1))) {
                     entity.getFSM().changeState(new WaitDefendState());
                     // The partner stops blocking too, but not when the lookup returns this figure
                     // itself.
